@@ -7,7 +7,7 @@ check() { # file, text it must hold
   if tr '\n' ' ' <"$1" | grep -qF -- "$2"; then passed=$((passed + 1)); else failed=$((failed + 1)); echo "FAIL: $1 lacks $2"; fi
 }
 run() { # folder, DumpCount that LocalDumps holds before, if any
-  w=$t/$1 key="$t/$1/registry/LocalMachine/software/microsoft/windows/windows error reporting"
+  w=$t/$1 key="$w/registry/LocalMachine/software/microsoft/windows/windows error reporting"
   dumps=$key/localdumps && mkdir -p "$key"
   [ -z "$2" ] || { mkdir "$dumps" && echo "<values><value name=\"DumpCount\" type=\"int\">$2</value></values>" >"$dumps/values.xml"; }
   (cd "$w" && echo | MONO_REGISTRY_PATH=$w/registry mono "$exe"; echo "exit $?") >"$t/$1.out"
