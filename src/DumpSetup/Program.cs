@@ -10,8 +10,8 @@ namespace DumpSetup
 
         private static void AdjustRegistry(RegistryView View)
         {
-            using (RegistryKey Wow6432Node = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, View))
-            using (RegistryKey Wer = Wow6432Node.OpenSubKey($"Software\\Microsoft\\Windows\\Windows Error Reporting", true))
+            using (RegistryKey LocalMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, View))
+            using (RegistryKey Wer = LocalMachine.OpenSubKey($"Software\\Microsoft\\Windows\\Windows Error Reporting", true))
             using (RegistryKey Dumps = Wer.CreateSubKey("LocalDumps"))
             {
                 Dumps.SetValue("DumpCount", Dumps.GetValue("DumpCount") ?? 0);
