@@ -11,12 +11,12 @@ namespace DumpSetup
         private static void AdjustRegistry(RegistryView View)
         {
             using (RegistryKey LocalMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, View))
-            using (RegistryKey Wer = LocalMachine.OpenSubKey($"Software\\Microsoft\\Windows\\Windows Error Reporting", true))
+            using (RegistryKey Wer = LocalMachine.OpenSubKey("Software\\Microsoft\\Windows\\Windows Error Reporting", true))
             using (RegistryKey Dumps = Wer.CreateSubKey("LocalDumps"))
             {
                 Dumps.SetValue("DumpCount", Dumps.GetValue("DumpCount") ?? 0);
 
-                using (RegistryKey Process = Dumps.CreateSubKey($"pol.exe"))
+                using (RegistryKey Process = Dumps.CreateSubKey("pol.exe"))
                 {
                     Process.SetValue("DumpCount", 4);
                     Process.SetValue("DumpFolder", DumpFolder);
